@@ -28,6 +28,11 @@ namespace MivaDor.Extensions.Tests {
             Assert.Equal(3, calls);
             Assert.True(failsTwice.Try());
 
+            // No limit: tries until the call succeeds.
+            calls = 0;
+            Assert.True(failsTwice.Try(0, TimeSpan.Zero));
+            Assert.Equal(3, calls);
+
             Func<int, int> square = n => n * n;
             Assert.Equal(9, square.InvokeOrDefault<int>(new object[] { 3 }));
             Assert.Equal(16, square.InvokeOrDefault(-1, 4));
@@ -47,16 +52,6 @@ namespace MivaDor.Extensions.Tests {
             Assert.Equal(3, calls);
             Assert.False(fails.Try());
             Assert.Equal(4, calls);
-
-            // No limit: tries until the call succeeds.
-            calls = 0;
-            Action failsTwice = () => {
-                if(++calls < 3) {
-                    throw new InvalidOperationException();
-                }
-            };
-            Assert.True(failsTwice.Try(0, TimeSpan.Zero));
-            Assert.Equal(3, calls);
         }
 
         [Fact]
