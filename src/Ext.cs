@@ -525,14 +525,14 @@ namespace MivaDor.Extensions {
         /// Whether the directory path is valid or not.
         /// </returns>
         public static bool IsValidDirectoryPath(String path, bool dirShouldExist = false) {
-            // This tests the parent of path, not path itself, so "C:\a\b" checks that "C:\a"
-            // exists.
+            // A path needs a parent or a root, so "C:\" is valid; the existence check is on path
+            // itself.
             var dir = Path.GetDirectoryName(path);
-            if(String.IsNullOrEmpty(dir)) {
+            if(String.IsNullOrEmpty(dir) && !Path.IsPathRooted(path)) {
                 return false;
             }
 
-            if(dirShouldExist && !Directory.Exists(dir)) {
+            if(dirShouldExist && !Directory.Exists(path)) {
                 return false;
             }
 
@@ -622,7 +622,7 @@ namespace MivaDor.Extensions {
         /// <paramref name="source"/> is a file path.
         /// </exception>
         /// <exception cref="DirectoryNotFoundException">
-        /// The directory in the <paramref name="source"/> or the <paramref name="target"/> path was not found.
+        /// The <paramref name="source"/> directory was not found.
         /// </exception>
         /// <exception cref="PathTooLongException">
         /// The specified path, file name, or both exceed the system-defined maximum length. For example, for Windows-based platforms, paths must not exceed 248 characters.
@@ -631,14 +631,15 @@ namespace MivaDor.Extensions {
         /// The target directory itself is read-only.
         /// </exception>
         public static void CopyDirectory(String source, String target, bool overwrite = true) {
-            // Files from every subfolder land flat in target, so same-named files from different
-            // folders overwrite one another, or throw when overwrite is false.
             foreach(var file in Directory.GetFiles(source, "*.*", SearchOption.AllDirectories)) {
-                var filename = Path.GetFileName(file);
+                var relativePath = file.Substring(source.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
 
-                // Copies use only the file name, so the source folder structure is not rebuilt.
-                if(!String.IsNullOrEmpty(filename)) {
-                    File.Copy(file, Path.Combine(target, filename), overwrite);
+                // Each file keeps its path below source, so the sub-directories are rebuilt in
+                // target (and target itself is made if it is missing).
+                if(!String.IsNullOrEmpty(relativePath)) {
+                    var destination = Path.Combine(target, relativePath);
+                    MakeDirectoryAtPath(destination);
+                    File.Copy(file, destination, overwrite);
                 }
             }
         }
@@ -664,7 +665,7 @@ namespace MivaDor.Extensions {
         public static bool CompareFileHash(String filePath, String referenceHash) => GetFileHash(filePath).EqualsInvariant(referenceHash);
 
         /// <summary>
-        /// Tries to open the target file for writing, retrying every half a second until it succeeds.
+        /// Tries to open the target file for writing, retrying every half a second while another handle holds it.
         /// </summary>
         /// <param name="path">
         /// The file to open.
@@ -683,9 +684,15 @@ namespace MivaDor.Extensions {
                 access = FileAccess.Write;
             }
 
-            // A maxTries of -1 retries every half second until the file opens, so this call can
-            // block forever while another handle holds the file.
-            return new Func<FileStream>(() => new FileStream(path, mode, access, FileShare.None)).InvokeOrDefault<FileStream>(-1, TimeSpan.FromSeconds(0.5), null);
+            var open = new Func<FileStream>(() => new FileStream(path, mode, access, FileShare.None));
+            try {
+                return open();
+            } catch(IOException e) when((e.HResult & 0xFFFF) == 32 || (e.HResult & 0xFFFF) == 33) {
+                // Only a sharing or lock violation is waited out: a maxTries of -1 retries every
+                // half second until the file opens, so this call can block while another handle
+                // holds the file. Any other error, such as a missing directory, is thrown at once.
+                return open.InvokeOrDefault<FileStream>(-1, TimeSpan.FromSeconds(0.5), null);
+            }
         }
         #endregion
         #region Scalar (and scalar-like)
@@ -969,6 +976,7 @@ namespace MivaDor.Extensions {
             return ret;
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Stream GetResourceStream(String resourceName) {
             // GetCallingAssembly has to be read here; passing through another overload would
             // report this library as the caller.
@@ -977,6 +985,7 @@ namespace MivaDor.Extensions {
             return GetResourceStream(resourceName, asm);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static String GetResourceString(String resourceName) {
             var asm = Assembly.GetCallingAssembly();
 
@@ -987,6 +996,7 @@ namespace MivaDor.Extensions {
             }
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ExtractResource(String resourceName, String destinationFilePath) {
             var asm = Assembly.GetCallingAssembly();
 
@@ -1515,10 +1525,11 @@ namespace MivaDor.Extensions {
             var num = 0;
 
             var ind = str.IndexOf(sub, start, comparsion);
-            while(ind >= 0) {
+            // An empty sub would never advance, so it counts no occurrences.
+            while(ind >= 0 && sub.Length > 0) {
                 num++;
                 // The search resumes after the whole match, so overlapping hits are not counted.
-                // Example: "aaa" with "aa" gives 1. An empty sub would never advance past the end.
+                // Example: "aaa" with "aa" gives 1.
                 ind = str.IndexOf(sub, ind + sub.Length, comparsion);
             }
 
@@ -1562,7 +1573,8 @@ namespace MivaDor.Extensions {
             var ret = new List<int>();
 
             var ind = str.IndexOf(sub, start, comparison);
-            while(ind >= 0) {
+            // As in the count, an empty sub (such as a word that trims to empty) yields no indices.
+            while(ind >= 0 && sub.Length > 0) {
                 ret.Add(ind);
 
                 // Same non-overlapping advance as the count: "aaaa" with "aa" yields 0 and 2.

@@ -3,6 +3,7 @@ namespace MivaDor.Extensions.Tests {
     using System.IO;
     using System.Linq;
     using System.Text;
+    using System.Threading.Tasks;
     using MivaDor.Extensions.Types;
     using Xunit;
 
@@ -32,7 +33,9 @@ namespace MivaDor.Extensions.Tests {
             Assert.False(Ext.IsValidFilePath("a.txt"));
             Assert.False(Ext.IsValidFilePath(dir + Path.DirectorySeparatorChar));
 
-            Assert.True(Ext.IsValidDirectoryPath(Path.Combine(dir, "sub"), true));
+            Assert.True(Ext.IsValidDirectoryPath(dir, true));
+            Assert.False(Ext.IsValidDirectoryPath(Path.Combine(dir, "sub"), true));
+            Assert.True(Ext.IsValidDirectoryPath(Path.GetPathRoot(dir), true));
             Assert.True(Ext.IsValidDirectoryPath(Path.Combine(dir, "no", "sub")));
             Assert.False(Ext.IsValidDirectoryPath(Path.Combine(dir, "no", "sub"), true));
             Assert.False(Ext.IsValidDirectoryPath("sub"));
@@ -60,10 +63,10 @@ namespace MivaDor.Extensions.Tests {
             Directory.CreateDirectory(Path.Combine(source, "sub"));
             Directory.CreateDirectory(target);
             File.WriteAllText(Path.Combine(source, "x.txt"), "x");
-            File.WriteAllText(Path.Combine(source, "sub", "y.txt"), "y");
+            File.WriteAllText(Path.Combine(source, "sub", "x.txt"), "y");
             Ext.CopyDirectory(source, target);
             Assert.Equal("x", File.ReadAllText(Path.Combine(target, "x.txt")));
-            Assert.Equal("y", File.ReadAllText(Path.Combine(target, "y.txt")));
+            Assert.Equal("y", File.ReadAllText(Path.Combine(target, "sub", "x.txt")));
             Assert.Throws<IOException>(() => Ext.CopyDirectory(source, target, false));
 
             var path = Path.Combine(dir, "w.txt");
@@ -79,6 +82,9 @@ namespace MivaDor.Extensions.Tests {
             }
 
             Assert.Equal("abc", File.ReadAllText(path));
+            // A missing directory is thrown at once instead of being retried forever.
+            var error = Assert.Throws<AggregateException>(() => Task.Run(() => Ext.TryOpenForWrite(Path.Combine(dir, "no", "w.txt"))).Wait(5000));
+            Assert.IsType<DirectoryNotFoundException>(error.InnerException);
         }
 
         [Fact]

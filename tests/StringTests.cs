@@ -1,6 +1,7 @@
 namespace MivaDor.Extensions.Tests {
     using System;
     using System.Text;
+    using System.Threading.Tasks;
     using Xunit;
 
     /// <summary>
@@ -99,6 +100,10 @@ namespace MivaDor.Extensions.Tests {
             Assert.False("a word, b".ContainsWord("word"));
             Assert.False("hello World".ContainsWord("world"));
             Assert.True("hello World".ContainsWord("world", StringComparison.OrdinalIgnoreCase));
+            // A word that trims to empty used to loop forever; the wait turns that into a failure.
+            var blankWord = Task.Run(() => "a b".ContainsWord(" "));
+            Assert.True(blankWord.Wait(5000));
+            Assert.False(blankWord.Result);
         }
 
         [Fact]
@@ -116,6 +121,9 @@ namespace MivaDor.Extensions.Tests {
             Assert.Equal(1, "abcabc".GetNumberOfOccurences("b", 2));
             Assert.Equal(2, "ABab".GetNumberOfOccurences("ab", 0, StringComparison.OrdinalIgnoreCase));
             Assert.Equal(0, "abc".GetNumberOfOccurences("x"));
+            var emptyCount = Task.Run(() => "abc".GetNumberOfOccurences(""));
+            Assert.True(emptyCount.Wait(5000));
+            Assert.Equal(0, emptyCount.Result);
 
             Assert.Equal(1, "x=1;y=2".IndexOfAny(new[] { ";", "=" }));
             Assert.Equal(2, "abab".IndexOfAny(new[] { "a" }, 1));
