@@ -688,9 +688,10 @@ namespace MivaDor.Extensions {
             try {
                 return open();
             } catch(IOException e) when((e.HResult & 0xFFFF) == 32 || (e.HResult & 0xFFFF) == 33) {
-                // Only a sharing or lock violation is waited out: a maxTries of -1 retries every
-                // half second until the file opens, so this call can block while another handle
-                // holds the file. Any other error, such as a missing directory, is thrown at once.
+                // Only a sharing or lock violation (Win32 errors 32 and 33) is waited out: a maxTries
+                // of -1 retries every half second until the file opens, so this call can block while
+                // another handle holds the file. Any other error, such as a missing directory, is thrown
+                // at once.
                 return open.InvokeOrDefault<FileStream>(-1, TimeSpan.FromSeconds(0.5), null);
             }
         }
