@@ -8,7 +8,7 @@ namespace MivaDor.Extensions.Tests {
     using Xunit;
 
     /// <summary>
-    /// Tests of paths, files, hashes and resources in <see cref="Ext"/> (J05, J06, J07, J11), each in a fresh temporary folder.
+    /// Tests of paths, files, hashes and resources in <see cref="Ext"/>, each in a fresh temporary folder.
     /// </summary>
     public class FileTests : IDisposable {
         private readonly String dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

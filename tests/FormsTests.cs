@@ -6,7 +6,7 @@ namespace MivaDor.Extensions.Tests {
     using Xunit;
 
     /// <summary>
-    /// Tests of the Windows Forms calls of <see cref="Ext"/> (J21, J22), in real windows under Xvfb.
+    /// Tests of the Windows Forms calls of <see cref="Ext"/>, in real windows under Xvfb.
     /// </summary>
     public class FormsTests {
         [Fact]

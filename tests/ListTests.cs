@@ -7,7 +7,7 @@ namespace MivaDor.Extensions.Tests {
     using Xunit;
 
     /// <summary>
-    /// Tests of the list, dictionary and sequence calls of <see cref="Ext"/> (J01, J02).
+    /// Tests of the list, dictionary and sequence calls of <see cref="Ext"/>.
     /// </summary>
     public class ListTests {
         [Fact]

@@ -5,7 +5,7 @@ namespace MivaDor.Extensions.Tests {
     using Xunit;
 
     /// <summary>
-    /// Tests of the character, string and URI calls of <see cref="Ext"/> (J13 to J20).
+    /// Tests of the character, string and URI calls of <see cref="Ext"/>.
     /// </summary>
     public class StringTests {
         [Fact]

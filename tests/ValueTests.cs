@@ -5,7 +5,7 @@ namespace MivaDor.Extensions.Tests {
     using Xunit;
 
     /// <summary>
-    /// Tests of delegates, enums, values, parsing and assertions in <see cref="Ext"/> (J03, J04, J08, J09, J10, J12).
+    /// Tests of delegates, enums, values, parsing and assertions in <see cref="Ext"/>.
     /// </summary>
     public class ValueTests {
         [Fact]
