@@ -1454,41 +1454,41 @@ namespace MivaDor.Extensions {
 
             // Only newline, carriage return and space count as word boundaries; tabs and
             // punctuation do not, so "word," does not match "word".
-            var containsWhiteSpace = new[] {
+            var boundaries = new[] {
                 '\n',
                 '\r',
                 ' '
             };
 
             foreach(var index in indices) {
-                var containsLast = false;
-                var containsNext = false;
+                var boundedBefore = false;
+                var boundedAfter = false;
 
                 // A word at the very start or end counts as bounded on that side without a
                 // neighbour check.
                 if(index == 0) {
-                    containsLast = true;
+                    boundedBefore = true;
                 }
 
                 if(index + word.Length == str.Length) {
-                    containsNext = true;
+                    boundedAfter = true;
                 }
 
-                if(!containsLast) {
-                    var last = str[index - 1];
-                    if(containsWhiteSpace.Contains(last)) {
-                        containsLast = true;
+                if(!boundedBefore) {
+                    var previous = str[index - 1];
+                    if(boundaries.Contains(previous)) {
+                        boundedBefore = true;
                     }
                 }
 
-                if(!containsNext) {
+                if(!boundedAfter) {
                     var next = str[index + word.Length];
-                    if(containsWhiteSpace.Contains(next)) {
-                        containsNext = true;
+                    if(boundaries.Contains(next)) {
+                        boundedAfter = true;
                     }
                 }
 
-                if(containsLast && containsNext) {
+                if(boundedBefore && boundedAfter) {
                     return true;
                 }
             }
