@@ -1242,11 +1242,10 @@ namespace MivaDor.Extensions {
             var index = 0;
             int nextIndex;
             do {
-                String match;
                 // The helper returns the earliest separator match and copies the matched text out
                 // of the source, so with a case-insensitive comparison the emitted separator keeps
                 // the source's casing.
-                nextIndex = str.IndexOfAny(separators, index, comparsion, out match);
+                nextIndex = str.IndexOfAny(separators, index, comparsion, out var match);
                 // With no further match the tail from index to the end is the last piece.
                 var content = nextIndex >= 0 ? str.Substring(index, nextIndex - index) : str.Substring(index);
 
@@ -1565,9 +1564,7 @@ namespace MivaDor.Extensions {
         }
 
         public static int IndexOfAny(this String str, IEnumerable<String> subStrings, int start = 0, StringComparison comparison = StringComparison.Ordinal) {
-            String dummy;
-
-            return str.IndexOfAny(subStrings, start, comparison, out dummy);
+            return str.IndexOfAny(subStrings, start, comparison, out _);
         }
 
         public static int[] IndicesOf(this String str, String sub, int start = 0, StringComparison comparison = StringComparison.Ordinal) {
@@ -1588,22 +1585,16 @@ namespace MivaDor.Extensions {
         #region Uri
         public static Uri ToUri(this String uri) {
             // UriBuilder adds a default http scheme to strings that lack one.
-            var builder = new UriBuilder(uri);
-
-            return builder.Uri;
+            return new UriBuilder(uri).Uri;
         }
 
         public static Uri ToUri(this String uri, String baseUri) {
             // The relative part must be a relative URI; an absolute one throws here.
-            var finalUri = new Uri(baseUri.ToUri(), new Uri(uri, UriKind.Relative));
-
-            return finalUri;
+            return new Uri(baseUri.ToUri(), new Uri(uri, UriKind.Relative));
         }
 
         public static Uri ToUri(this String uri, Uri baseUri) {
-            var finalUri = new Uri(baseUri, new Uri(uri, UriKind.Relative));
-
-            return finalUri;
+            return new Uri(baseUri, new Uri(uri, UriKind.Relative));
         }
         #endregion
         #endregion
