@@ -1515,8 +1515,8 @@ namespace MivaDor.Extensions {
             var cost = s1.Last() == s2.Last() ? 0 : 1;
 
             // Plain recursion with no memo: each call spawns three more, so cost grows
-            // exponentially with length. Example: "ab" vs "ac" gives min(1+1, 1+1, 1+1) = 2? No:
-            // last chars differ, cost 1, and "a" vs "a" is 0, so the result is 1.
+            // exponentially with length. Example: for "ab" vs "ac" the last characters differ, cost
+            // 1, and "a" vs "a" is 0, so the result is 1.
             return Min(s1.Truncate(1).LevenshteinDistance(s2) + 1, s1.LevenshteinDistance(s2.Truncate(1)) + 1, s1.Truncate(1).LevenshteinDistance(s2.Truncate(1)) + cost);
         }
         #endregion
